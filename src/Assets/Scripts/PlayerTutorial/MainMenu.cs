@@ -119,7 +119,7 @@ public class MainMenu : MonoBehaviour
 
     public void YesDelete()
     {
-        File.Delete(Application.persistentDataPath + "/Player.dta");
+        File.Delete(Application.persistentDataPath + "/player.dta");
         DeleteSave.SetActive(false);
     }
 

@@ -159,12 +159,12 @@ public class PlayerTutorial : MonoBehaviour
 
     private void Sprint()
     {
-        GetComponent<NewPlayerMove>().speed = GetComponent<NewPlayerMove>().sprintSpeed;
+        GetComponent<PlayerMove>().speed = GetComponent<PlayerMove>().sprintSpeed;
     }
 
     private void Walk()
     {
-        GetComponent<NewPlayerMove>().speed = GetComponent<NewPlayerMove>().walkSpeed;
+        GetComponent<PlayerMove>().speed = GetComponent<PlayerMove>().walkSpeed;
     }
 
     public static Sprite SetSprite(int id)

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Item : MonoBehaviour
+{
+    public int ID;
+    public Sprite itemSprite;
+}
