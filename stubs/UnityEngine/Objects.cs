@@ -158,7 +158,7 @@ namespace UnityEngine
             set => localPosition = value;
         }
 
-        public Vector3 eulerAngles => parent == null ? localEulerAngles : parent.eulerAngles + localEulerAngles;
+        private Vector3 eulerAngles => parent == null ? localEulerAngles : parent.eulerAngles + localEulerAngles;
 
         public Quaternion rotation
         {

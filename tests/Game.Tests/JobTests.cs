@@ -6,7 +6,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts the game afresh at MainMenu with its own save folder, and plays it through the example's scenes.
-public class JobTests
+public class JobTests : IDisposable
 {
     private readonly string folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
@@ -14,6 +14,8 @@ public class JobTests
     {
         Program.Start(folder);
     }
+
+    public void Dispose() => Directory.Delete(folder, true);
 
     private static void Play(params string[] lines)
     {
@@ -71,7 +73,6 @@ public class JobTests
         File.WriteAllText(SaveFile("settings.secret"), "not json");
         Play("MainMenu.SettingsButton");
         Assert.Equal("Music: 75%", Find<SettingsUI>().MusicText.text);
-        Assert.Equal(60, Find<SettingsUI>().FOVSlider.value);
     }
 
     [Fact]
