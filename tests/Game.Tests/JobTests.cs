@@ -25,7 +25,7 @@ public class JobTests : IDisposable
         }
     }
 
-    private static T Find<T>() where T : Component => UnityEngine.Object.FindObjectOfType<T>();
+    private static T Find<T>() where T : Component => UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault();
 
     private static bool Shown(string panel) => Scenes.panels.Any(p => p.name == panel && p.activeInHierarchy);
 
@@ -184,20 +184,20 @@ public class JobTests : IDisposable
         Play("MainMenu.LoadGame", "Escape");
         UI ui = Find<UI>();
         Assert.True(Time.timeScale == 0 && !ui.player.GetComponent<CameraMove>().enabled && !ui.PlayerCamera.GetComponent<CameraMove>().enabled);
-        Assert.True(!ui.HUD.activeSelf && ui.PauseMenuPS.isPlaying && Cursor.visible && ui.PauseMenu.activeSelf);
+        Assert.True(!ui.HUD.activeInHierarchy && ui.PauseMenuPS.isPlaying && Cursor.visible && ui.PauseMenu.activeInHierarchy);
         Play("UI.Settings");
-        Assert.True(ui.SettingsMenu.activeSelf && !ui.MainPauseMenu.activeSelf);
+        Assert.True(ui.SettingsMenu.activeInHierarchy && !ui.MainPauseMenu.activeInHierarchy);
         Play("Escape");
-        Assert.True(ui.isPaused && ui.MainPauseMenu.activeSelf && !ui.SettingsMenu.activeSelf);
+        Assert.True(ui.isPaused && ui.MainPauseMenu.activeInHierarchy && !ui.SettingsMenu.activeInHierarchy);
         Play("UI.Quit");
-        Assert.True(ui.QuitMenu.activeSelf && !ui.MainPauseMenu.activeSelf);
+        Assert.True(ui.QuitMenu.activeInHierarchy && !ui.MainPauseMenu.activeInHierarchy);
         Play("Escape");
-        Assert.True(ui.isPaused && ui.MainPauseMenu.activeSelf && !ui.QuitMenu.activeSelf);
+        Assert.True(ui.isPaused && ui.MainPauseMenu.activeInHierarchy && !ui.QuitMenu.activeInHierarchy);
         Play("UI.Quit", "UI.QuitNo");
-        Assert.True(ui.MainPauseMenu.activeSelf && !ui.QuitMenu.activeSelf);
+        Assert.True(ui.MainPauseMenu.activeInHierarchy && !ui.QuitMenu.activeInHierarchy);
         Play("Escape");
-        Assert.True(Time.timeScale == 1 && ui.player.GetComponent<CameraMove>().enabled && ui.HUD.activeSelf);
-        Assert.True(!ui.PauseMenuPS.isPlaying && !Cursor.visible && !ui.PauseMenu.activeSelf);
+        Assert.True(Time.timeScale == 1 && ui.player.GetComponent<CameraMove>().enabled && ui.HUD.activeInHierarchy);
+        Assert.True(!ui.PauseMenuPS.isPlaying && !Cursor.visible && !ui.PauseMenu.activeInHierarchy);
     }
 
     [Fact]
@@ -250,7 +250,7 @@ public class JobTests : IDisposable
         Play("wait 2.9");
         Assert.True(ui.tutorialText.enabled);
         Play("wait 0.1");
-        Assert.True(!ui.tutorialText.enabled && !ui.textBackground.activeSelf && !ui.Selranex.enabled);
+        Assert.True(!ui.tutorialText.enabled && !ui.textBackground.activeInHierarchy && !ui.Selranex.enabled);
     }
 
     [Fact]
