@@ -123,9 +123,7 @@ public class PlayerTutorial : MonoBehaviour
 
                 if (Input.GetMouseButtonDown(0))
                 {
-                    bool Full = CheckForFullInventory();
-
-                    if (!Full)
+                    if (!CheckForFullInventory())
                     {
                         Inventory.AddItem(hit.collider.GetComponent<Item>().ID, hit.collider.GetComponent<Item>().itemSprite);
                         Destroy(hit.collider.gameObject);
