@@ -6,11 +6,11 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts the game afresh at MainMenu with its own save folder, and plays it through the example's scenes.
-public class JobTests : IDisposable
+public class GameTests : IDisposable
 {
     private readonly string folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
-    public JobTests()
+    public GameTests()
     {
         Program.Start(folder);
     }
